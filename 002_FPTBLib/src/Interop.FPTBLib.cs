@@ -122,6 +122,31 @@ namespace FPTBLib
     public delegate void _DFPTBEvents_TokenInsertHandlerEventHandler();
 
     /// <summary>
+    /// Coclass interface: "new FPTB()" creates FPTBClass, and through it the COM object.
+    /// </summary>
+    [ComImport]
+    [Guid("8455B40F-9EAE-4C39-A39D-074D49B2E2A1")]
+    [CoClass(typeof(FPTBClass))]
+    public interface FPTB : _DFPTB, _DFPTBEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// Events of _DFPTBEvents as .NET events; the provider advises a sink for each handler added.
+    /// </summary>
+    [ComVisible(false)]
+    [ComEventInterface(typeof(_DFPTBEvents), typeof(_DFPTBEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _DFPTBEvents_Event
+    {
+        event _DFPTBEvents_SmartCardRemovalEventHandler SmartCardRemoval;
+
+        event _DFPTBEvents_TokenRemoveHandlerEventHandler TokenRemoveHandler;
+
+        event _DFPTBEvents_TokenInsertHandlerEventHandler TokenInsertHandler;
+    }
+
+    /// <summary>
     /// Coclass wrapper. Creating it creates the COM object, and each extern member forwards to the
     /// dispatch member with the same DispId.
     /// </summary>
@@ -247,6 +272,12 @@ namespace FPTBLib
         [DispId(16)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public virtual extern string RawImageToBitmap([MarshalAs(UnmanagedType.BStr)] string rawImage, int X, int Y);
+
+        public virtual extern event _DFPTBEvents_SmartCardRemovalEventHandler SmartCardRemoval;
+
+        public virtual extern event _DFPTBEvents_TokenRemoveHandlerEventHandler TokenRemoveHandler;
+
+        public virtual extern event _DFPTBEvents_TokenInsertHandlerEventHandler TokenInsertHandler;
     }
 
     [ClassInterface(ClassInterfaceType.None)]
