@@ -7,7 +7,6 @@ using System.Runtime.Serialization.Json;
 using System.Web.Script.Serialization;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using PcPos;
 using System.Security.Cryptography.X509Certificates;
 using ClientUtility;
 namespace CMSHelperService

@@ -354,7 +354,7 @@ namespace ClientUtility
             // 
             // timer1
             // 
-            this.timer1.Tick += new EventHandler(this.timer1_Tick);
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
             // FormSignMSP5SerialLib
             // 
@@ -367,7 +367,7 @@ namespace ClientUtility
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Form1";
             this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
-            this.Load += new EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.Form1_Load);
             this.groupBox2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.Sign_Picture)).EndInit();
             this.ResumeLayout(false);

@@ -37,6 +37,7 @@ namespace ClientUtility
                 // bill.
                 poser.SetSaleId(posreqdata.BillNo);
                 PosResult posres = poser.SyncPcPosInquiriedSaleIdentifiedTransaction();
+                PcPos_OnPcPosResult(poser, posres);
                
                 int responcecode = 0;
                 // A response code that is not a number parses as 0 and is handled the same as a

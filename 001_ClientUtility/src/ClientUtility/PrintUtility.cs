@@ -1,5 +1,3 @@
-using BMI_Pos;
-using Rad.CmsServices.Client;
 using System.ServiceModel;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
-using Rad.CmsServices.Client;
 using Rad.CYVORIA.Classes4Serialize;
 using Newtonsoft.Json;
 using System.Net.Mime;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
-using BMI_Pos;
 using Rad.CYVORIA.Classes4Serialize;
 using System.IO;
 using System.Reflection;
@@ -14,7 +13,6 @@ using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
-using Rad.CmsServices.Client;
 using SignotecExternal;
 
 

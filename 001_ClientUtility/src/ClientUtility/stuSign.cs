@@ -175,7 +175,7 @@ namespace ClientUtility
             this.button1.TabIndex = 1;
             this.button1.Text = "ارسال درخواست به دستگاه جهت دریافت امضاء";
             this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new EventHandler(this.button1_Click);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // button2
             // 
@@ -185,7 +185,7 @@ namespace ClientUtility
             this.button2.TabIndex = 2;
             this.button2.Text = "بستن صفحه";
             this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new EventHandler(this.button2_Click);
+            this.button2.Click += new System.EventHandler(this.button2_Click);
             // 
             // sigImage
             // 

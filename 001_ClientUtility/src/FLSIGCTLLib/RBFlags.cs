@@ -21,6 +21,9 @@ namespace FLSIGCTLLib
 		RenderEncodeData = 0x400000,
 		RenderWatermark = 0x800000,
 		RenderClipped = 0x1000000,
-		RenderRelative = 0x2000000
+		RenderRelative = 0x2000000,
+		RBF_SIGN_ONLY = 0x4000000,
+		RBF_SCALETOFIT = 0x8000000,
+		RBF_INTERPOLATION_HIGH = 0x10000000
 	}
 }
