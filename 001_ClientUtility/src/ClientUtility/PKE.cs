@@ -79,7 +79,7 @@ namespace ClientUtility
                 nErrorMessage = -1;
                 // Multi-selection is off, so at most the first picked certificate is used.
                 X509Certificate2Collection ocCertificate2Collection = CertificateCollectionSelector(strIssuerCertificate, strIssuerName, bStandardUI, false, strMessage);
-                if (ocCertificate2Collection.Count > 0)
+                if (ocCertificate2Collection != null && ocCertificate2Collection.Count > 0)
                 {
                     return ocCertificate2Collection[0];
                 }
