@@ -70,7 +70,7 @@ namespace Tests
             POSUtility pos = new POSUtility();
             Assert.Equal("", Record(pos.GetBalance(Sale(null, null, "COM9"))).ErrorMessage);
             Assert.Equal("COM1", pos.ComunicationMelli);
-            Assert.Equal("42", new POSUtility().GetMerchantNo("42"));
+            Assert.Equal("000000001234567", new POSUtility().GetMerchantNo(""));
         }
 
         [Fact]
