@@ -37,6 +37,22 @@ namespace Tests
             Store(StoreName.CertificateAuthority, store => store.Add(Root));
         }
 
+        /// <summary>
+        /// Trusts the root, as an installed root CA is, until Dispose.
+        /// </summary>
+        public IDisposable Trusted()
+        {
+            Store(StoreName.Root, store => store.Add(Root));
+            return new Untrust(() => Store(StoreName.Root, store => store.Remove(Root)));
+        }
+
+        class Untrust : IDisposable
+        {
+            readonly Action undo;
+            public Untrust(Action undo) { this.undo = undo; }
+            public void Dispose() { undo(); }
+        }
+
         static void Store(StoreName name, Action<X509Store> change)
         {
             X509Store store = new X509Store(name, StoreLocation.CurrentUser);
@@ -76,14 +92,19 @@ namespace Tests
         }
 
         [Fact]
-        public void Attached_and_detached_signatures_verify_and_a_changed_text_does_not()
+        public void Signatures_verify_for_the_signed_text_and_a_trusted_signer_only()
         {
             string attached = pke.SetSignature("نامه", certs.User, false);
             string detached = pke.SetSignature("نامه", certs.User, true);
 
-            Assert.True(pke.VerifySignedMessage(null, attached, false));
-            Assert.True(pke.VerifySignedMessage("نامه", detached, true));
-            Assert.False(pke.VerifySignedMessage("نامه دیگر", detached, true));
+            Assert.False(pke.VerifySignedMessage("نامه", attached, false));
+            using (certs.Trusted())
+            {
+                Assert.True(pke.VerifySignedMessage("نامه", attached, false));
+                Assert.False(pke.VerifySignedMessage("نامه دیگر", attached, false));
+                Assert.True(pke.VerifySignedMessage("نامه", detached, true));
+                Assert.False(pke.VerifySignedMessage("نامه دیگر", detached, true));
+            }
             Assert.Equal("نامه", pke.ExtractContent(attached));
         }
 

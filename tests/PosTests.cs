@@ -65,11 +65,14 @@ namespace Tests
         }
 
         [Fact]
-        public void Melli_GetBalance_and_merchant_number_from_the_settings()
+        public void Melli_GetBalance_and_merchant_number_from_the_settings_and_each_call_gets_its_own_answer()
         {
             POSUtility pos = new POSUtility();
-            Assert.Equal("", Record(pos.GetBalance(Sale(null, null, "COM9"))).ErrorMessage);
+            JudCashFromPerson balance = Record(pos.GetBalance(Sale(null, null, "COM9")));
+            Assert.Null(balance.ErrorMessage);
             Assert.Equal("COM1", pos.ComunicationMelli);
+            Assert.Equal("M-6", Record(pos.SendTrans(Sale("M-6", "1500"))).BillNo);
+            Assert.Equal(balance.PayedAmount - 1500, Record(pos.GetBalance(Sale(null, null))).PayedAmount);
             Assert.Equal("000000001234567", new POSUtility().GetMerchantNo(""));
         }
 
@@ -107,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AsanPardakht_SendTrans_then_InquiryByBillNo_on_both_utilities()
+        public void AsanPardakht_SendTrans_then_InquiryByBillNo_on_both_utilities_finds_only_that_bill()
         {
             JudCashFromPerson sale = Record(new POSAsanPardakhtUtility().SendTrans(Sale("A-1", "25000")));
             Assert.Equal("00", sale.PosRes);
@@ -115,6 +118,8 @@ namespace Tests
 
             Assert.Equal("A-1", Record(new POSAsanPardakhtUtility().InquiryByBillNo(Sale("A-1", null))).BillNo);
             Assert.Equal(sale.BankReferenceNo, Record(new POSPecUtility().InquiryByBillNo(Sale("A-1", null))).BankReferenceNo);
+            Assert.Equal("تراکنشی با این شماره فاکتور یافت نشد", Record(new POSAsanPardakhtUtility().InquiryByBillNo(Sale("A-0", null))).ErrorMessage);
+            Assert.Equal("تراکنشی با این شماره فاکتور یافت نشد", Record(new POSPecUtility().InquiryByBillNo(Sale("A-0", null))).ErrorMessage);
         }
 
         [Fact]

@@ -1,10 +1,13 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using ClientUtility;
 using CMSHelperService;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -128,17 +131,21 @@ namespace Tests
         /// takes one request at a time, so here the page calls the program's CMSHelper directly.
         /// </summary>
         [Fact]
-        public void SetPrinted_ends_the_wait_of_Office_Print_as_printed_or_failed()
+        public void SetPrinted_ends_the_wait_of_each_print_as_printed_or_failed()
         {
             // PrintUtility's dictionaries are not safe across threads: dicError gets its first
             // entry here, before a wait reads it while SetPrinted writes it.
             new CMSHelper().SetPrinted(Guid.NewGuid().ToString(), "0");
             using (Helpers.Settings(s => s.DefaultBrowser = Browser()))
             {
+                // One object for a timed-out call and two more: each waits anew, from its own start.
+                PrintUtility printer = new PrintUtility();
+                Assert.Equal("خطا در چاپ", printer.PrintProcess("http://example.test/notice", "20"));
+                File.Delete(BrowserLog);
                 foreach (string state in new[] { "1", "0" })
                 {
                     string answer = null;
-                    Thread print = new Thread(() => answer = new CMSHelper().Office_Print("http://example.test/notice", "60"));
+                    Thread print = new Thread(() => answer = printer.PrintProcess("http://example.test/notice", "20"));
                     print.Start();
                     for (int i = 0; i < 100 && !File.Exists(BrowserLog); i++)
                         Thread.Sleep(100);
@@ -183,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PrintJpg_and_Direct_Print_print_on_the_default_printer()
+        public void PrintJpg_and_Direct_Print_print_on_the_default_printer_and_a_wide_image_fits_the_page()
         {
             string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             int before = Directory.Exists(output) ? Directory.GetFiles(output).Length : 0;
@@ -195,6 +202,27 @@ namespace Tests
             for (int i = 0; i < 300 && (!Directory.Exists(output) || Directory.GetFiles(output).Length < before + 2); i++)
                 Thread.Sleep(200);
             Assert.Equal(before + 2, Directory.GetFiles(output).Length);
+
+            // An image wider than the page is scaled down to fit: its red right half is printed too.
+            using (Bitmap image = new Bitmap(3000, 1000))
+            using (Graphics g = Graphics.FromImage(image))
+            using (MemoryStream png = new MemoryStream())
+            {
+                g.Clear(Color.Blue);
+                g.FillRectangle(Brushes.Red, 1500, 0, 1500, 1000);
+                image.Save(png, ImageFormat.Png);
+                Assert.Equal("Ok", Json(Service.Post("PrintJpg", JsonConvert.SerializeObject(new { Content = Convert.ToBase64String(png.ToArray()) }))));
+            }
+            string page = Path.Combine(Path.GetTempPath(), "page-" + Guid.NewGuid().ToString("N"));
+            for (int i = 0; i < 300 && !File.Exists(page + ".png"); i++)
+            {
+                Thread.Sleep(200);
+                string pdf = Directory.GetFiles(output).OrderBy(File.GetLastWriteTimeUtc).Last();
+                if (Directory.GetFiles(output).Length == before + 3)
+                    Process.Start("pdftoppm", "-r 20 -png -singlefile \"" + pdf + "\" " + page).WaitForExit();
+            }
+            using (Bitmap printed = new Bitmap(page + ".png"))
+                Assert.Contains(Enumerable.Range(0, printed.Width * printed.Height).Select(i => printed.GetPixel(i % printed.Width, i / printed.Width)), c => c.R > 200 && c.G < 60 && c.B < 60);
         }
 
         [Fact]

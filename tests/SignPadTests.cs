@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SignpadMIP_gives_a_jpeg_and_the_pen_points()
+        public void SignpadMIP_gives_a_jpeg_and_the_pen_points_and_closing_its_form_closes_the_pad()
         {
             SignData data;
             using (Helpers.Settings(s => s.DefaultPad = "SignpadMIP"))
@@ -33,6 +33,14 @@ namespace Tests
             XYLevel[] points = JsonConvert.DeserializeObject<XYLevel[]>(data.SignBioData);
             Assert.Equal(3, points.Count(p => p.X == 10000));
             Assert.True(points.Length > 30);
+
+            // Closed before the signature is done, the form closes the pad it opened.
+            using (FormSignMSP5SerialLib form = new FormSignMSP5SerialLib())
+            {
+                form.Load += (s, e) => form.Close();
+                form.ShowDialog();
+            }
+            Assert.Equal(-1, FormSignMSP5SerialLib.MSP5_SetPadInit());
         }
 
         [Fact]

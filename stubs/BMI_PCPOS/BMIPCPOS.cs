@@ -1,6 +1,6 @@
 // Stand-in for the BMI_PCPOS library of the Bank Melli card terminal on a serial port (a device).
 // It answers from the request it is given, the clock and its own memory of the sales it approved
-// in this process; the card number is its own. The terminal sits on COM1.
+// in this process; the card number and its balance are its own. The terminal sits on COM1.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -30,6 +30,7 @@ namespace BMI_PCPOS
         const int PortNotOpened = -90;
         static readonly List<PCPOSEventArg> approved = new List<PCPOSEventArg>();
         static int lastTrace;
+        static long cardBalance = 900000000;
 
         public int SendTrans(string comPort, string terminalNo, string merchantNo, string billNo, string amount, string transDate, string transTime, int timeout)
         {
@@ -48,6 +49,9 @@ namespace BMI_PCPOS
                 sale.TraceNo = lastTrace.ToString("D6");
                 sale.RefNo = now.ToString("yyMMddHH") + sale.TraceNo;
                 approved.Add(sale);
+                long paid;
+                long.TryParse(amount, out paid);
+                cardBalance -= paid;
             }
             Answer(sale);
             return 0;
@@ -70,9 +74,21 @@ namespace BMI_PCPOS
             return 0;
         }
 
+        /// <summary>
+        /// The card's balance comes back in Amount.
+        /// </summary>
         public int GetBalance(string comPort, string terminalNo, string merchantNo, int timeout)
         {
-            return comPort == TerminalPort ? 0 : PortNotOpened;
+            if (comPort != TerminalPort)
+                return PortNotOpened;
+            DateTime now = DateTime.Now;
+            lock (approved)
+                Answer(new PCPOSEventArg
+                {
+                    Amount = cardBalance.ToString(), TerminalNo = terminalNo, MerchantNo = merchantNo, PosRes = "00", SwitchRes = "00",
+                    CardNo = "603799******4021", SwitchDate = now.ToString("yyyyMMdd"), SwitchTime = now.ToString("HHmmss")
+                });
+            return 0;
         }
 
         static PCPOSEventArg Find(Predicate<PCPOSEventArg> match)

@@ -111,6 +111,8 @@ namespace ClientUtility
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // A cancelled or unfinished signature leaves the pad open until the form closes.
+            Close_Bt_Click(null, null);
         }
 
         private void sign_Bt_Click(object sender, EventArgs e)
@@ -182,6 +184,8 @@ namespace ClientUtility
                     g.DrawImage(bm, new Point(0, 0));
                     Image img = dest;
 
+                    g.Dispose();
+                    bm.Dispose();
                     fsImg.Close();
 
                     Sign_Picture.Image = img;
@@ -210,7 +214,8 @@ namespace ClientUtility
                 }
                 else if (ret == 'X')		//cancel
                 {
-                    // Polling stops, but the form stays open and LastSignCache stays empty.
+                    // Polling stops, but the form stays open and LastSignCache stays empty; the
+                    // pad is closed when the form closes.
                     timer1.Enabled = false;
                     MSP5_SetPadInit();
                 }
@@ -238,6 +243,7 @@ namespace ClientUtility
                             // box.
                             g.FillEllipse(br, (float)px, (float)py, 3, 3);
                         }
+                        g.Dispose();
                     }
                 }
             }

@@ -188,9 +188,9 @@ namespace ClientUtility
             while (ocX509ExtensionEnumerator.MoveNext())
             {
                 X509Extension ocX509Extension = (X509Extension)ocX509ExtensionEnumerator.Current;
-                // Only the first Key Usage extension decides the result. A certificate without
-                // that extension is treated as unusable for every purpose.
-                if (ocX509Extension.Oid.FriendlyName == "Key Usage")
+                // Only the first Key Usage extension (OID 2.5.29.15) decides the result. A
+                // certificate without that extension is treated as unusable for every purpose.
+                if (ocX509Extension.Oid.Value == "2.5.29.15")
                 {
                     X509KeyUsageExtension oKeyUsageExtension = (X509KeyUsageExtension)ocX509Extension;
                     ocKeyUsageFlage &= oKeyUsageExtension.KeyUsages;
@@ -729,10 +729,15 @@ namespace ClientUtility
                     ocSignedCms = new SignedCms(new ContentInfo(System.Text.Encoding.UTF8.GetBytes(strSignedMessage)
                         ), true);
                 ocSignedCms.Decode(Convert.FromBase64String(strSign));
-                // Passing true checks the signature only and skips certificate chain validation.
-                // Any failure, including bad Base64, returns false.
+                // Passing true checks the signature only; each signer's certificate must then be
+                // valid now and chain to a trusted root, revocation unchecked as in GetCert. An
+                // attached signature must hold the given text. Any failure, including bad Base64,
+                // returns false.
                 ocSignedCms.CheckSignature(true);
-                return true;
+                foreach (SignerInfo ocSignerInfo in ocSignedCms.SignerInfos)
+                    if (VerifyCertificate(ocSignerInfo.Certificate, DateTime.Now.ToString(), X509RevocationMode.NoCheck) != X509ChainStatusFlags.NoError)
+                        return false;
+                return bDetached || System.Text.Encoding.UTF8.GetString(ocSignedCms.ContentInfo.Content) == strSignedMessage;
             }
             catch
             {

@@ -143,7 +143,8 @@ namespace ClientUtility
                pcPos.DisablePosResponse = true;
                pcPos.TimeOutPerTransaction = 120000;
                PaymentResult po = pcPos.DoSyncInquiry();
-               if (po.ErrorCode == 0)
+               // The terminal answers with its last transaction, which must be the requested bill.
+               if (po.ErrorCode == 0 && po.InvoiceNumber == posreqdata.BillNo)
                {
                    _pc.PosRes = po.ErrorCode.ToString() + "0";
                    _pc.SwitchRes = po.ErrorCode.ToString() + "0";
@@ -161,7 +162,7 @@ namespace ClientUtility
                }
                else
                {
-                   _pc.ErrorMessage = po.ErrorMsg;
+                   _pc.ErrorMessage = po.ErrorCode == 0 ? "تراکنشی با این شماره فاکتور یافت نشد" : po.ErrorMsg;
                    return JsonConvert.SerializeObject(_pc);
                }
 

@@ -126,7 +126,8 @@ namespace ClientUtility
                 posDevice.TimeOutPerTransaction = 120000;
 
                 PosInterface.PaymentResult posres = posDevice.DoSyncInquiry();
-                if (posres.ErrorCode == 0)
+                // The terminal answers with its last transaction, which must be the requested bill.
+                if (posres.ErrorCode == 0 && posres.InvoiceNumber == posreqdata.BillNo)
                 {
                     // A zero error code becomes "00".
                     _pc.PosRes = posres.ErrorCode.ToString() +"0";
@@ -151,7 +152,7 @@ namespace ClientUtility
                 }
                 else
                 {
-                    _pc.ErrorMessage = posres.ErrorMsg;
+                    _pc.ErrorMessage = posres.ErrorCode == 0 ? "تراکنشی با این شماره فاکتور یافت نشد" : posres.ErrorMsg;
                     return JsonConvert.SerializeObject(_pc);
                 }
 

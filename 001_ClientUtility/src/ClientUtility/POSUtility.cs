@@ -25,6 +25,10 @@ namespace ClientUtility
         {
             try
             {
+                // Each call waits for its own answer; until one comes, _pc holds the timeout
+                // message.
+                _resultIsReady = false;
+                _pc = new JudCashFromPerson() { ErrorMessage = "پاسخی از دستگاه کارتخوان دریافت نشد" };
                 BMI_PCPOS.BMIPCPOS pc = new BMI_PCPOS.BMIPCPOS();
                 int msgRes = 0;
                 pc.Data_Received += OnDataReceived;
@@ -97,6 +101,8 @@ namespace ClientUtility
         {
             try
             {
+                _resultIsReady = false;
+                _pc = new JudCashFromPerson() { ErrorMessage = "پاسخی از دستگاه کارتخوان دریافت نشد" };
                 BMI_PCPOS.BMIPCPOS pc = new BMI_PCPOS.BMIPCPOS();
                 int msgRes = 0;
                 pc.Data_Received += OnDataReceived;
@@ -161,6 +167,8 @@ namespace ClientUtility
         {
             try
             {
+                _resultIsReady = false;
+                _pc = new JudCashFromPerson() { ErrorMessage = "پاسخی از دستگاه کارتخوان دریافت نشد" };
                 BMI_PCPOS.BMIPCPOS pc = new BMI_PCPOS.BMIPCPOS();
                 int msgRes = 0;
                 pc.Data_Received += OnDataReceived;
@@ -187,9 +195,14 @@ namespace ClientUtility
                     return JsonConvert.SerializeObject(_pc);
                 }
 
-
-                _pc = new JudCashFromPerson();
-                _pc.ErrorMessage = "";
+                int counter = 0;
+                while (!_resultIsReady)
+                {
+                    counter++;
+                    System.Threading.Thread.Sleep(100);
+                    if (counter > 3000)
+                    { break; }
+                }
                 return JsonConvert.SerializeObject(_pc);
             }
             catch (Exception ex)
@@ -208,6 +221,8 @@ namespace ClientUtility
         {
             try
             {
+                _resultIsReady = false;
+                _pc = new JudCashFromPerson() { ErrorMessage = "پاسخی از دستگاه کارتخوان دریافت نشد" };
                 BMI_PCPOS.BMIPCPOS pc = new BMI_PCPOS.BMIPCPOS();
                 int msgRes = 0;
 

@@ -38,6 +38,9 @@ namespace ClientUtility
                 throw new Exception("آدرس مرورگر یافت نشد " + firefoxpath);
             }
 
+            // The wait is timed from this call and waits anew on a reused object.
+            dt = DateTime.Now;
+            complete = false;
             var nowTime = DateTime.Now.ToLongTimeString();
             int addSecond = 20;
 
@@ -94,6 +97,8 @@ namespace ClientUtility
             var dirsPrefsFile = Directory.GetDirectories(appdatapath + @"\Mozilla\Firefox\Profiles\");
 
             var dirPrefsFile = dirsPrefsFile.Where(c => c.Contains(".default")).FirstOrDefault();
+            if (dirPrefsFile == null)
+                return "";
             var curPath = dirPrefsFile+ @"\prefs.js";
 
             return curPath;
@@ -102,6 +107,7 @@ namespace ClientUtility
         public string Print(string url, string delimiter)
         {
             complete = false;
+            dt = DateTime.Now;
 
             wb = new WebBrowser();
             wb.AllowNavigation = false;
@@ -150,7 +156,8 @@ namespace ClientUtility
                             wb.Print();
                             _resultIsReady = true;
                         }
-                        killThread();
+                        // Ends the message loop below; the thread then ends by itself.
+                        Application.ExitThread();
                         wb.Dispose();
                         complete = true;
                     }
@@ -158,6 +165,8 @@ namespace ClientUtility
 
 
                 wb.Navigate(url);
+                // DocumentCompleted is raised only while this thread pumps messages.
+                Application.Run();
             });
             th.SetApartmentState(ApartmentState.STA);
             th.Start();
@@ -276,15 +285,21 @@ namespace ClientUtility
             procInfo.WindowStyle = ProcessWindowStyle.Hidden;
             var proc = new Process();
             proc.StartInfo = procInfo;
-            proc.Start();
-            proc.WaitForInputIdle();
+            try
+            {
+                proc.Start();
+                proc.WaitForInputIdle();
 
-            System.Threading.Thread.Sleep(3000);
-            if (!proc.CloseMainWindow())
-                proc.Kill();
-            System.Threading.Thread.Sleep(3000);
-
-            File.Delete(n);
+                System.Threading.Thread.Sleep(3000);
+                if (!proc.CloseMainWindow())
+                    proc.Kill();
+                System.Threading.Thread.Sleep(3000);
+            }
+            finally
+            {
+                proc.Dispose();
+                File.Delete(n);
+            }
 
             return "Ok";
         }
@@ -327,7 +342,7 @@ namespace ClientUtility
                     pd.DefaultPageSettings.Landscape = (r.Width > r.Height);
                     r.Y = (((System.Drawing.Printing.PrintDocument)sndr).DefaultPageSettings.PaperSize.Height - r.Height) / 2;
                     r.X = (((System.Drawing.Printing.PrintDocument)sndr).DefaultPageSettings.PaperSize.Width - r.Width) / 2;
-                    args.Graphics.DrawImage(image, p);
+                    args.Graphics.DrawImage(image, r);
                 }
 
 

@@ -63,8 +63,8 @@ namespace ClientUtility
                 // Render the signature to a file as a PNG
 
                 string filename = "sig1.png";
-                // Only rendering and reading back are guarded. LastSignData below is still set if
-                // they fail, so it can change while LastSignCache and the picture do not.
+                // Only rendering and reading back are guarded. If they fail, LastSignData,
+                // LastSignCache and the picture all keep the earlier signature.
                 try
                 {
                     // Renders to sig1.png in the current directory. That file is then read back
@@ -84,14 +84,14 @@ namespace ClientUtility
                         fs1.Close();
                     }
                     File.Delete(filename);
+
+                    // get all the featured data
+                    LastSignData = Convert.ToBase64String((byte[])topazSigObj.SigData);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
                 }
-
-                // get all the featured data
-                LastSignData = Convert.ToBase64String((byte[])topazSigObj.SigData);
             }
             else
             {

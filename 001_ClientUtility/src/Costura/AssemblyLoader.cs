@@ -97,9 +97,12 @@ namespace Costura
 
         public static Assembly ResolveAssembly(string assemblyName)
         {
-            if (nullCache.ContainsKey(assemblyName))
+            lock (nullCache)
             {
-                return null;
+                if (nullCache.ContainsKey(assemblyName))
+                {
+                    return null;
+                }
             }
 
             var assemblyNameToResolve = new AssemblyName(assemblyName);
@@ -113,7 +116,9 @@ namespace Costura
 
             if (assembly == null)
             {
-                nullCache.Add(assemblyName, true);
+                // Another thread may have failed on the same name meanwhile.
+                lock (nullCache)
+                    nullCache[assemblyName] = true;
 
                 // Only an exact Retargetable flag value falls back to the default loader. The name
                 // stays in nullCache either way.
