@@ -66,7 +66,7 @@ namespace Tests
             return (TControl)form.Controls.Find(name, true).Single();
         }
 
-        class Restore : IDisposable
+        internal class Restore : IDisposable
         {
             readonly Action undo;
             public Restore(Action undo) { this.undo = undo; }

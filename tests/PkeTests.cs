@@ -43,14 +43,7 @@ namespace Tests
         public IDisposable Trusted()
         {
             Store(StoreName.Root, store => store.Add(Root));
-            return new Untrust(() => Store(StoreName.Root, store => store.Remove(Root)));
-        }
-
-        class Untrust : IDisposable
-        {
-            readonly Action undo;
-            public Untrust(Action undo) { this.undo = undo; }
-            public void Dispose() { undo(); }
+            return new Helpers.Restore(() => Store(StoreName.Root, store => store.Remove(Root)));
         }
 
         static void Store(StoreName name, Action<X509Store> change)
